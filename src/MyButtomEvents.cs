@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class MyButtomEvents : MonoBehaviour {
+
+	public GameObject Score;
+	int scoreadd;
+	LevelContainer lC;
+	TrainSelect tr;
+	public GameObject GUI1, GUI2;
+	public GameObject loading;
+	
+
+
+	// Use this for initialization
+	void Start () {
+		// -1 is SleepTimeout.NeverSleep, so the screen stays on.
+		Screen.sleepTimeout=-1;
+		// Shows the saved "score", or 0 if it was never saved.
+		scoreadd=PlayerPrefs.GetInt("score",0);
+		Score.GetComponent<TextMesh>().text=scoreadd.ToString();
+	lC= GameObject.FindObjectOfType<LevelContainer>();
+	tr= GameObject.FindObjectOfType<TrainSelect>();
+	
+	
+	}
+	
+	public void buyUP(int i)
+	{
+	
+	}
+	
+	public void EventDown(string nameIn){
+
+	}
+
+}

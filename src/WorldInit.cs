@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class WorldInit : MonoBehaviour {
+    public GameObject[] prefabs;
+
+    void Awake() {
+        for (int i = 0; i < prefabs.Length; i++) {
+            if (prefabs[i] != null) {
+                // The clone keeps the prefab's name without the "(Clone)" suffix, so lookups by
+                // name still work.
+                GameObject pr = GameObject.Instantiate(prefabs[i]) as GameObject;
+                pr.name = prefabs[i].name;
+            }
+        }
+
+        // Only this component is removed; its GameObject stays.
+        GameObject.Destroy(this);
+    }
+
+    void Start() {
+    }
+
+    void Update() {
+    }
+}
