@@ -716,8 +716,8 @@ public class Control : MonoBehaviour {
             snd1.clip = doorclose;
             snd1.Play();
             openDoor.sprite = sprite_open;
-            opedDoorsInCabin.SetActive(false);
-            closeDoorsInCabin.SetActive(true);
+            opedDoorsInCabin.SetActive(true);
+            closeDoorsInCabin.SetActive(false);
             snd.clip = sound_door;
             snd.Play();
             Butt_door = false;

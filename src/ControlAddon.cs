@@ -51,7 +51,10 @@ public class ControlAddon : MonoBehaviour {
         }
 
         if (myUpdate)
+        {
             ControlSpeed();
+            ControlStation();
+        }
     }
 
     public float warnSpeedTime = 0.0f;

@@ -15,8 +15,8 @@ public class MyButtomEvents : MonoBehaviour {
 	void Start () {
 		// -1 is SleepTimeout.NeverSleep, so the screen stays on.
 		Screen.sleepTimeout=-1;
-		// Shows the saved "score", or 0 if it was never saved.
-		scoreadd=PlayerPrefs.GetInt("score",0);
+		// Shows the saved "Score", or 0 if it was never saved.
+		scoreadd=PlayerPrefs.GetInt("Score",0);
 		Score.GetComponent<TextMesh>().text=scoreadd.ToString();
 	lC= GameObject.FindObjectOfType<LevelContainer>();
 	tr= GameObject.FindObjectOfType<TrainSelect>();
@@ -26,11 +26,19 @@ public class MyButtomEvents : MonoBehaviour {
 	
 	public void buyUP(int i)
 	{
-	
+		tr.buyUP(i);
 	}
 	
+	/// <summary>
+	/// nameIn is the tapped level's index; an open level shows loading and becomes mission index + 1.
+	/// </summary>
 	public void EventDown(string nameIn){
-
+		int i=int.Parse(nameIn);
+		if(lC.GetLockLevel(i))
+		{
+			loading.SetActive(true);
+			Screen2.mission=i+1;
+		}
 	}
 
 }

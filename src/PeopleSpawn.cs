@@ -41,7 +41,9 @@ public class PeopleSpawn : MonoBehaviour
 
 	public void On()
 	{
-	
+		for(int i=0; i<peopleScr.Length;i++){
+			peopleScr[i].gameObject.SetActive(true);
+		}
 	}
 
 	public void Off()

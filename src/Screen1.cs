@@ -26,9 +26,12 @@ public class Screen1: MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		GetComponent<AudioSource>().PlayOneShot(Butt);
-		play=true;
-		screenFader.fadeState=ScreenFader.FadeState.In;
+		if(play==false)
+		{
+			GetComponent<AudioSource>().PlayOneShot(Butt);
+			play=true;
+			screenFader.fadeState=ScreenFader.FadeState.In;
+		}
 		// Loads "Screen2" only once the fader reports the fade has finished.
 		if(screenFader.fadeState==ScreenFader.FadeState.InEnd&&play==true)
 		{

@@ -14,7 +14,7 @@ public class ShowAdsEverySecondOnEnable : MonoBehaviour {
 
         if (adsCounter%2 == 0)
         {
-
+            GBNHZshow.Instance.ShowNow();
         }
     }
 }

@@ -16,6 +16,7 @@ public class StationActivator : MonoBehaviour {
         if (other.name == trainStart.name)
         {
             CurrentStation.SetActive(true);
+            Control.Stantion = true;
         }
     }
 }

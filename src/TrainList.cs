@@ -20,12 +20,11 @@ public class TrainList : MonoBehaviour
 
 	public void OnClick()
 	{   
-		// The check reads the saved score, but the amount is taken off TrainSelect.scoreadd, which
-		// is then saved back.
+		// The cost is taken off the saved score, which is then shown and saved back.
 		if (PlayerPrefs.GetInt("Score", 0) >= cost)         
 		{
 			lvl = lvl + 1;
-			TrainSelect.Instance.scoreadd -= (int)cost;
+			TrainSelect.Instance.scoreadd = PlayerPrefs.GetInt("Score", 0) - (int)cost;
 			// Next price after the level rises; at lvl 2 it is 50 + 50 = 100.
 			cost = 50 + 25 * lvl;
 			TrainSelect.Instance.Score.text = TrainSelect.Instance.scoreadd.ToString();

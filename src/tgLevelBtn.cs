@@ -23,7 +23,7 @@ public class tgLevelBtn : MonoBehaviour
     
     /// <summary>
     /// -1 shows the locked sprite with no number and disables the Button. Any other value shows the
-    /// level number. The star objects are not touched here.
+    /// level number. The first n stars are shown and the others show as locked.
     /// </summary>
     public void SetStars(int n)
     {
@@ -38,6 +38,11 @@ public class tgLevelBtn : MonoBehaviour
         {
             GetComponent<Image>().sprite = imgBtn;
             text.text = nLevel.ToString();
+        }
+        for (int i = 0; i < stars.Length; i++)
+        {
+            stars[i].SetActive(i < n);
+            starsLocked[i].SetActive(i >= n);
         }
     }
 }
