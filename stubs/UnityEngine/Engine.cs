@@ -135,7 +135,14 @@ namespace UnityEngine
             }
             if (m == null) return;
             try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value }); }
-            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
+            catch (TargetInvocationException e) { LogException(e.InnerException); }
+        }
+
+        /// <summary>As Unity's console shows it: the exception and the frame that threw it.</summary>
+        static void LogException(Exception e)
+        {
+            string at = e.StackTrace == null ? string.Empty : e.StackTrace.Split('\n')[0].Trim();
+            Debug.LogError(e.GetType().Name + ": " + e.Message + " " + at);
         }
 
         internal static void WakeComponent(Component c)
@@ -167,7 +174,7 @@ namespace UnityEngine
             {
                 if (!r.body.MoveNext()) return false;
             }
-            catch (Exception e) { Debug.LogError(e); return false; }
+            catch (Exception e) { LogException(e); return false; }
             WaitForSeconds wait = r.body.Current as WaitForSeconds;
             r.resumeAt = wait == null ? 0 : Time.time + wait.seconds;
             r.resumeFrame = Time.frameCount + 1;

@@ -61,7 +61,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
-        public static void LogError(object message) { Log(message); }
+        public static void LogError(object message) { Console.Error.WriteLine(message == null ? "Null" : message.ToString()); }
     }
 
     public static class PlayerPrefs
