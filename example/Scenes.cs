@@ -130,6 +130,7 @@ public static class Scenes
         row.Cost = Add<Text>(row.gameObject, "Cost");
         row.Buybtn = Obj("Buy", row.gameObject);
         shop.TVagonPrefab = row.gameObject;
+        Add<GBNHZshow>(root, "Ads").adsWithDelay = Add<AdsWithDelay>(prefabs, "AdsWithDelay").gameObject;
 
         root.SetActive(true);
     }
