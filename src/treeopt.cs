@@ -52,7 +52,7 @@ public class treeopt : MonoBehaviour
         for (int i = 0; i <= 10; i++)
         {
             // Setting i to 1000 ends the loop once the end of the array is reached.
-            if (x + i >= gos.Length) { i = 1000; x = 0; }
+            if (x + i >= gos.Length) { i = 1000; }
             else
             if(gos[x+i]!=null)
             {
