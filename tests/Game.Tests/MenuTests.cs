@@ -6,7 +6,6 @@ public class MenuTests
 {
     static tgGame Menu(int score = -1)
     {
-        Engine.Reset();
         Global.TrainSelect = 0;
         if (score >= 0) PlayerPrefs.SetInt("Score", score);
         return Play.MainMenu();
@@ -14,7 +13,6 @@ public class MenuTests
 
     static tgGame InGame()
     {
-        Engine.Reset();
         PlayerPrefs.SetInt("levelMax", 6);
         Play.Game();
         GameObject root = Scenes.Obj("Popups", null);
@@ -52,6 +50,7 @@ public class MenuTests
     [Fact]
     public void MainMenuPopupsLeadToTheGameAfterTwoSeconds()
     {
+        Engine.Reset();
         tgGame g = Menu();
         g.btnStart();
         Assert.True(g.popupShop.activeSelf && !g.popupMainMenu.activeSelf);
@@ -90,6 +89,7 @@ public class MenuTests
     [Fact]
     public void StartWithOneLevelLoadsItDirectly()
     {
+        Engine.Reset();
         tgGame g = Menu();
         PlayerPrefs.SetInt("levelMax", 1);
         g.btnStart();
@@ -148,6 +148,7 @@ public class MenuTests
     [Fact]
     public void WinLoseAndLevelButtonsInTheGame()
     {
+        Engine.Reset();
         tgGame g = InGame();
         PlayerPrefs.SetInt("levelCurrent", 1);
         g.scoresOnCurrentLevel = 250;
@@ -184,6 +185,7 @@ public class MenuTests
     [Fact]
     public void DebugKeysWinOrLoseOnlyInDebugMode()
     {
+        Engine.Reset();
         tgGame g = InGame();
         PlayerPrefs.SetInt("levelCurrent", 2);
         Input.Press(KeyCode.Alpha2);
@@ -208,6 +210,7 @@ public class MenuTests
     [Fact]
     public void StarsClampAndOnlyTheHighestOpenLevelUnlocksTheNext()
     {
+        Engine.Reset();
         tgGame g = InGame();
         PlayerPrefs.SetInt("levelOpened", 3);
         PlayerPrefs.SetInt("levelCurrent", 2);
@@ -229,6 +232,7 @@ public class MenuTests
     [Fact]
     public void BuyingALineUnlocksItsButtonAndStaysBought()
     {
+        Engine.Reset();
         tgGame g = Menu(7000);
         g.LocationBuy(1);
         Assert.Equal(7000, PlayerPrefs.GetInt("Score"));
@@ -253,6 +257,7 @@ public class MenuTests
     [Fact]
     public void TrainShopSelectsBuysAndUpgrades()
     {
+        Engine.Reset();
         tgGame g = Menu(3000);
         TrainSelect s = Shop(g);
         Assert.Equal("3000", s.Score.text);
@@ -297,6 +302,7 @@ public class MenuTests
     [Fact]
     public void ShopPricesAndTopLevelsHideTheBuyButtons()
     {
+        Engine.Reset();
         tgGame g = Menu(1000);
         PlayerPrefs.SetFloat("Svalue00", 3);
         PlayerPrefs.SetFloat("Svalue03", 4);
@@ -325,6 +331,7 @@ public class MenuTests
     [Fact]
     public void WagonUpgradeAfterBuyingALineChargesTheSavedScore()
     {
+        Engine.Reset();
         tgGame g = Menu(6000);
         PlayerPrefs.SetFloat("Svalue03", 1);
         TrainSelect s = Shop(g);
@@ -337,6 +344,7 @@ public class MenuTests
     [Fact]
     public void CheatsAddMoneyResetProgressAndHideAtStart()
     {
+        Engine.Reset();
         tgGame g = Menu(100);
         TrainSelect s = Shop(g);
         s.CheatMoney();
