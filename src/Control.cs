@@ -407,6 +407,7 @@ public class Control : MonoBehaviour {
         else
         {
             control.scoreTextpenalty.text = null;
+            control.scoreTextadd.text = null;
         }
         if (timerchange > 0)
         {

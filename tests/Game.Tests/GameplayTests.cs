@@ -198,9 +198,8 @@ public class GameplayTests
         Control c = Play.Game();
         Control.AddScore(100); Control.AddScore(50);
         Equal("+150", c.scoreTextadd.text);
-        c.scoreTextadd.text = string.Empty;
-        Control.AddScore(30);
-        Equal("+30", c.scoreTextadd.text);
+        Engine.Step(155); Control.AddScore(20);
+        Equal("+20", c.scoreTextadd.text);
         Control.AddScore(-500);
         Equal("-500", c.scoreTextadd.text);
         True(Control.score == 0 && PlayerPrefs.GetInt("Score") == 0);
