@@ -44,7 +44,11 @@ public class GBNHZshowReward : MonoBehaviour
 			{
 				// Use this to unpause your game.
 				PauseOff();
-				// Gold is granted on every hide, after time and sound are restored.
+			}
+			// 'incentivized_result_complete' event is invoked when the video was watched to the end;
+			// only then is gold granted.
+			if( adState.Equals("incentivized_result_complete") )
+			{
 				GetReward();
 			}
 			// 'click' event is invoked when the user clicks on the ad.

@@ -8,8 +8,8 @@ public class LevelUnLocker : MonoBehaviour {
 
 
 	/// <summary>
-	/// Stores in "LS" the unlock index for the loaded scene and Global.reverse; any other scene
-	/// keeps the stored value. Then starts the countdown read by Update.
+	/// Raises "LS" to the unlock index for the loaded scene and Global.reverse, never lowering it;
+	/// any other scene keeps the stored value. Then starts the countdown read by Update.
 	/// </summary>
 	public void LevelUnLock(){
 
@@ -36,7 +36,7 @@ public class LevelUnLocker : MonoBehaviour {
 		{if(Global.reverse==false){first=9;}else
 			if(Global.reverse==true){first=10;}
 		}
-		PlayerPrefs.SetInt("LS",first);
+		PlayerPrefs.SetInt("LS",Mathf.Max(first,PlayerPrefs.GetInt("LS")));
 		startTimer=true;
 
 	

@@ -175,9 +175,9 @@ public class MenuManager : MonoBehaviour
             else //already ended level
             {
                 int s = 0;
-                // The key uses the 1-based level number, so j 0 reads "lvl0_1". A missing key
-                // means 0.
-                string key = "lvl0_" + (j + 1);
+                // The key uses the location and the 1-based level number, so j 0 in location 0 reads
+                // "lvl0_1". A missing key means 0.
+                string key = "lvl" + i + "_" + (j + 1);
 
                 if (PlayerPrefs.HasKey(key))
                 {

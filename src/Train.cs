@@ -71,7 +71,7 @@ public class Train : MonoBehaviour
                 Debug.Log("Line " + PlayerPrefs.GetInt("Line"));
                 for (int i = 0; i < path4train.Length - 1; i++)
                 {
-                    path4train[i].gameObject.AddComponent<BoxCollider>().size = new Vector3(5, 5, 5);
+                    path4train[i+1].gameObject.AddComponent<BoxCollider>().size = new Vector3(5, 5, 5);
                     path[i] = path4train[i+1].transform;
                 }
             }
@@ -81,7 +81,7 @@ public class Train : MonoBehaviour
                 Debug.Log("Line " + PlayerPrefs.GetInt("Line"));
                 for (int i = 0; i < path4train.Length - 1; i++)
                 {
-                    path4train[i].gameObject.AddComponent<BoxCollider>().size = new Vector3(30, 30, 30);
+                    path4train[i+1].gameObject.AddComponent<BoxCollider>().size = new Vector3(30, 30, 30);
                     path[i] = path4train[i+1].transform;
                 }
             }

@@ -125,8 +125,8 @@ public class TrainSelect : MonoBehaviour {
         {
             buttonNext.SetActive(false);
         }
-        play();
         mag();
+        play();
     }
 
 	public void Reward()
@@ -199,6 +199,10 @@ public class TrainSelect : MonoBehaviour {
             {
                 if (a == Global.TrainSelect)
                 {
+                    for (int b = 0; b < sliders.Length; b++)
+                    {
+                        sliders[b].interactable = true;
+                    }
                     Buy.SetActive(false);
                     Play.SetActive(true);
                 }

@@ -542,7 +542,7 @@ public class tgGame : MonoBehaviour {
 	
 	public void Save()
 	{       
-		PlayerPrefs.SetInt("scores", PlayerPrefs.GetInt("scores") + scoresOnCurrentLevel);
+		PlayerPrefs.Save();
 	}
 	
 	

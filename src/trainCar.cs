@@ -69,7 +69,8 @@ public class trainCar : MonoBehaviour
 			{
 				LateStart();
 
-				loadingSplash.SetActive(false);
+				if(loadingSplash!=null)
+					loadingSplash.SetActive(false);
 				
 			}
 		}
@@ -137,7 +138,7 @@ public class trainCar : MonoBehaviour
 		if (i + 1 < path.Length)
 			transform.LookAt(path[i+1]);
 		else
-			transform.LookAt(path[i - path.Length]);
+			transform.LookAt(path[i + 1 - path.Length]);
 		Train.transform.position = transform.position;
 		Train.transform.rotation = transform.rotation;
 		// Only the selected train model stays active. The end car leaves the models as they are.
@@ -295,9 +296,9 @@ public class trainCar : MonoBehaviour
 				progress = Mathf.Clamp01(distance / (path[b].position - path[i].position).magnitude );
 				transform.rotation = Quaternion.Slerp(path[i].rotation,path[b].rotation, progress);
 
-				// Advances within 1 unit, looser than the engine's 0.1.
+				// Advances within 1 unit, looser than the engine's 0.1, wrapping to 0 past the last.
 				if(distance < 1f  ){
-					i++;
+					i = (i + 1) % path.Length;
 					
 					
 				}

@@ -44,8 +44,9 @@ public class treeopt : MonoBehaviour
     }
     void Update()
     {
-        // When there are more than 1000 entries, the array is rebuilt from the tag each frame.
-        if (gos.Length > 1000) { gos = GameObject.FindGameObjectsWithTag("TREE"); Debug.Log(gos.Length);
+        // When there are more than 1000 entries, the array is rebuilt each frame without the
+        // destroyed trees; inactive ones stay in it.
+        if (gos.Length > 1000) { gos = System.Array.FindAll(gos, g => g != null); Debug.Log(gos.Length);
         }
         // Checks up to 11 trees per frame, starting at x, so each frame does only a small part of
         // the work.

@@ -153,6 +153,7 @@ public class MenuTests
         PlayerPrefs.SetInt("levelCurrent", 1);
         g.scoresOnCurrentLevel = 250;
         g.Win();
+        Assert.Equal(250, PlayerPrefs.GetInt("scores"));
         Assert.Equal(0f, Time.timeScale);
         Assert.True(g.popupWin.activeSelf);
         Stars(g, 2);
@@ -326,6 +327,17 @@ public class MenuTests
         s.buyUP(0);
         Assert.False(s.buybutton[0].activeSelf);
         Assert.Equal(5f, PlayerPrefs.GetFloat("Svalue00"));
+    }
+
+    [Fact]
+    public void ARememberedTrainNotYetOwnedOffersNoUpgrades()
+    {
+        Engine.Reset();
+        tgGame g = Menu(3000);
+        Global.TrainSelect = 2;
+        TrainSelect s = Shop(g);
+        Assert.True(s.Buy.activeSelf && !s.Play.activeSelf);
+        Assert.All(s.buybutton, b => Assert.False(b.activeSelf));
     }
 
     [Fact]

@@ -7,12 +7,16 @@ using UnityEngine;
 /// </summary>
 static class Play
 {
-    /// <summary>The game scene with that many wagons bought, after the cars' one-second setup.</summary>
-    public static Control Game(int wagons = 1)
+    /// <summary>
+    /// The game scene with that many wagons bought, after the cars' one-second setup; setup runs
+    /// on the scene before that.
+    /// </summary>
+    public static Control Game(int wagons = 1, Action setup = null)
     {
         Global.TrainSelect = 0;
         Global.train[0].vagoncount = wagons;
         Load("Game");
+        if (setup != null) setup();
         Engine.Step(60);
         return Control.control;
     }

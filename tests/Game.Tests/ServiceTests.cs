@@ -65,6 +65,10 @@ public class ServiceTests
         Contains("Gold Earned Shop", Play.Output(() => Engine.Step(10)));
         True(Get("Score") == 300 && TrainSelect.Instance.Score.text == "300" && btn.text.text == "Watch");
         True(v == null && Time.timeScale == 0);
+        Heyzap.HZIncentivizedAd.Skip();
+        btn.OnClick();
+        Engine.Step(80);
+        Equal(300, Get("Score"));
     }
 
     static void Stars(MenuManager m, params int[] stars)
@@ -80,7 +84,7 @@ public class ServiceTests
     public void LevelsOpenUpToEndedPlusOneWithinTheMaximum()
     {
         Engine.Reset();
-        Set("levels", 1); Set("LevelEnded0", 1); Set("LevelEnded1", 5); Set("lvl0_1", 2); Set("lvl0_2", 3);
+        Set("levels", 1); Set("LevelEnded0", 1); Set("LevelEnded1", 5); Set("lvl0_1", 2); Set("lvl1_2", 3);
         var m = A<MenuManager>(null, "Menu");
         m.MainMenu = A<RectTransform>(null, "Main");
         m.LocationsMenu = A<RectTransform>(null, "Locations");
@@ -100,7 +104,7 @@ public class ServiceTests
         m.LoadLevel(2);
         True(Loaded == "level1" && m.textLoading.activeSelf && Get("LevelCurrent0") == 2 && Get("GAMEMODE") == 2);
         m.SelectLocation(1);
-        Stars(m, 2, 3, 4);
+        Stars(m, 0, 3, 4);
         m.LoadLevel(3);
         Equal("level1", Loaded);
         m.LoadLevel(2);
@@ -173,7 +177,7 @@ public class ServiceTests
     {
         Engine.Reset();
         var u = A<LevelUnLocker>(null, "UnLocker");
-        int[] want = { 1, 4, 2, 5, 3, 6, 7, 8, 9, 10, 10 };
+        int[] want = { 1, 4, 4, 5, 5, 6, 7, 8, 9, 10, 10 };
         for (int k = 0; k < 11; k++)
         {
             Application.LoadLevel("Game" + (k / 2 + 1));
@@ -291,6 +295,20 @@ public class ServiceTests
         True(smoke == null && r.enabled && far.activeSelf && bot.transform.position.y == 3);
         All(kept, g => Equal(g.transform.position.z >= 50, g.activeSelf));
         Equal(2.24f, bot.transform.position.z, 3);
+    }
+
+    [Fact]
+    public void OverAThousandTreesStillComeBackIntoView()
+    {
+        Engine.Reset();
+        var trees = A<treeopt>(null, "Trees");
+        trees.player = O("Player"); trees.dist = 20;
+        var t = N(1100, () => O("Tree", null, 0, 5, "TREE"));
+        for (int i = 0; i < 550; i++) t[i].transform.position = new Vector3(0, 0, 100);
+        Engine.Step(120);
+        trees.player.transform.position = new Vector3(0, 0, 100);
+        Engine.Step(120);
+        All(t, g => Equal(g.transform.position.z > 50, g.activeSelf));
     }
 
     [Fact]
