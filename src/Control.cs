@@ -350,8 +350,6 @@ public class Control : MonoBehaviour {
         // refreshes the label.
         PlayerPrefs.SetInt("Score", score);
         control.scoreText.text = "Score: " + '\n' + score.ToString();
-
-        string nameLevele = Application.loadedLevelName;
     }
     public static void ChangeCapacity(int sc)
     {
@@ -370,7 +368,6 @@ public class Control : MonoBehaviour {
             Train.Instance.CurrCapacity = 0;
         }
         control.Capacity.text = "Capacity:" + '\n' + Train.Instance.CurrCapacity.ToString() + " / " + Train.Instance.Capacity;
-        string nameLevele = Application.loadedLevelName;
 
     
     }
@@ -392,8 +389,7 @@ public class Control : MonoBehaviour {
         PauseScreen.SetActive(true);
         
         GameScreen.SetActive(false);
-        Train myClass = FindObjectOfType<Train>();
-        myClass.GetComponent<AudioSource>().enabled = false;
+        FindObjectOfType<Train>().GetComponent<AudioSource>().enabled = false;
         // timeScale 0 also halts FixedUpdate ramping and the deltaTime fade timers.
         Time.timeScale = 0;
     }
@@ -401,8 +397,8 @@ public class Control : MonoBehaviour {
         if (timeradd > 0)
         {
             timeradd -= Time.deltaTime;
-            control.scoreTextadd.color = new Color(1, 1, 1, timeradd * 1);
-            control.scoreTextpenalty.color = new Color(1, 1, 1, timeradd * 1);
+            control.scoreTextadd.color = new Color(1, 1, 1, timeradd);
+            control.scoreTextpenalty.color = new Color(1, 1, 1, timeradd);
         }
         else
         {
@@ -412,7 +408,7 @@ public class Control : MonoBehaviour {
         if (timerchange > 0)
         {
             timerchange -= Time.deltaTime;
-            control.CapacityChange.color = new Color(1, 1, 1, timerchange * 1);  
+            control.CapacityChange.color = new Color(1, 1, 1, timerchange);  
         }
         else
         {
@@ -676,8 +672,7 @@ public class Control : MonoBehaviour {
         PauseScreen.SetActive(false);
      
         GameScreen.SetActive(true);
-        Train myClass = FindObjectOfType<Train>();
-        myClass.GetComponent<AudioSource>().enabled = true;
+        FindObjectOfType<Train>().GetComponent<AudioSource>().enabled = true;
         AudioListener.volume = 1;
         Time.timeScale = 0;
         Pause = false;

@@ -85,8 +85,7 @@ public class ControlAddon : MonoBehaviour {
 
         Control.control.Pause = true;
         Control.control.screenFader.fadeState = ScreenFader.FadeState.Pausa;
-        Train train = GameObject.FindObjectOfType<Train>();
-        train.GetComponent<AudioSource>().enabled = false;
+        GameObject.FindObjectOfType<Train>().GetComponent<AudioSource>().enabled = false;
         Time.timeScale = 0.0f;
     }
     void ControlSpeed()

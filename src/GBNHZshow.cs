@@ -126,7 +126,7 @@ public class GBNHZshow : MonoBehaviour {
 
 	public void ShowWithDelay(float delay){
 		Debug.Log(adsWithDelay);
-		GameObject tempo=Instantiate(adsWithDelay) as GameObject;
+		GameObject tempo=Instantiate(adsWithDelay);
 		tempo.GetComponent<AdsWithDelay> ().delay=tempo.GetComponent<AdsWithDelay> ().startDelay = delay;
 	}
 

@@ -51,9 +51,9 @@ public class MenuManager : MonoBehaviour
     void SelectMenu(int i)
     {
         // Only one panel is active at a time. The values match the selector constants 0, 1 and 2.
-        LevelMenu.gameObject.SetActive((i == 2) ? true : false);
-        LocationsMenu.gameObject.SetActive((i == 1) ? true : false);
-        MainMenu.gameObject.SetActive((i == 0) ? true : false);
+        LevelMenu.gameObject.SetActive(i == 2);
+        LocationsMenu.gameObject.SetActive(i == 1);
+        MainMenu.gameObject.SetActive(i == 0);
     }
 
     void LoadPlayerData() 

@@ -17,9 +17,9 @@ public class PassengerSpawn : MonoBehaviour
             GameObject prefab;
             // About one point in ten gets a special passenger.
             if (Random.Range(0f, 1f) < chanceToSpawnSpecial)
-                prefab = Instantiate(specialPrefabs[Random.Range(0, specialPrefabs.Length)], point.position, point.rotation, transform) as GameObject;
+                prefab = Instantiate(specialPrefabs[Random.Range(0, specialPrefabs.Length)], point.position, point.rotation, transform);
             else
-                prefab = Instantiate(prefabs[Random.Range(0, prefabs.Length)], point.position, point.rotation, transform) as GameObject;
+                prefab = Instantiate(prefabs[Random.Range(0, prefabs.Length)], point.position, point.rotation, transform);
             // The passenger takes the marker's scale. The marker is hidden at once because Destroy
             // only takes effect at the end of the frame.
             prefab.transform.localScale = point.localScale;

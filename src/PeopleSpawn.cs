@@ -23,9 +23,9 @@ public class PeopleSpawn : MonoBehaviour
 		foreach (var point in array) {
 			GameObject inst;
 			if(Random.Range(0f, 1f) < chanceToSpawnSpecial)
-					inst = Instantiate(specialPrefabs[Random.Range(0, specialPrefabs.Length)], point.position, point.rotation, transform) as GameObject;
+					inst = Instantiate(specialPrefabs[Random.Range(0, specialPrefabs.Length)], point.position, point.rotation, transform);
 			else
-					inst = Instantiate(prefabs[Random.Range(0, prefabs.Length)], point.position, point.rotation, transform) as GameObject;
+					inst = Instantiate(prefabs[Random.Range(0, prefabs.Length)], point.position, point.rotation, transform);
 			inst.transform.localScale = point.localScale;
 			// Deactivated now because Destroy only takes effect at the end of the frame.
 			point.gameObject.SetActive(false); 

@@ -25,8 +25,8 @@ public class Respavn : MonoBehaviour
         if (dist > distanceMin)
         {
             GameObject inst = (GameObject)Instantiate(Resources.Load(objname, typeof(GameObject)));
-            inst.transform.position = new Vector3(reP.x, reP.y, reP.z);
-            inst.transform.eulerAngles = new Vector3(reR.x, reR.y, reR.z);
+            inst.transform.position = reP;
+            inst.transform.eulerAngles = reR;
             inst.name = objname;
             inst.GetComponent<AI>().exitObj = tempExitObj.gameObject;
             Destroy(gameObject);

@@ -9,10 +9,9 @@ public class Screen1: MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject music=null;
 		// Creates the intro music from Resources only when no object of that name exists. It is
 		// renamed because Instantiate appends "(Clone)", which Find would not match.
-		music= GameObject.Find("Music_intro");
+		GameObject music= GameObject.Find("Music_intro");
 		if(music==null)
 		{
 			music= (GameObject) Instantiate(Resources.Load("Music_intro", typeof(GameObject)));

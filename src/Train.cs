@@ -50,7 +50,6 @@ public class Train : MonoBehaviour
     {
         snd = GetComponent < AudioSource>() ;
         speedmax = 300f;
-        var com = new MyComparer();
 
         // GetComponentsInChildren includes the group's own transform at index 0, which is why the
         // path is Length-1 long with an i+1 offset.

@@ -8,7 +8,7 @@ public class WorldInit : MonoBehaviour {
             if (prefabs[i] != null) {
                 // The clone keeps the prefab's name without the "(Clone)" suffix, so lookups by
                 // name still work.
-                GameObject pr = GameObject.Instantiate(prefabs[i]) as GameObject;
+                GameObject pr = GameObject.Instantiate(prefabs[i]);
                 pr.name = prefabs[i].name;
             }
         }

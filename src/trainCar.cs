@@ -91,7 +91,7 @@ public class trainCar : MonoBehaviour
 		
 		for (int i = 0; i < path4train.Length - 1; i++)
 			path[i] = path4train[i+1].transform;
-		tc=this; ;
+		tc=this;
 		myTr = transform;
 		
 		// The main engine starts on path[i]. Other cars take trainsPositions[indexer], and the end
@@ -103,16 +103,10 @@ public class trainCar : MonoBehaviour
 		else 
 			if(end != true){
 				if (indexer > 1) {
-				int four = (i - indexer*2);
-				if (four < 0)
-					four += path.Length;
 				transform.position = FirstTrain.instance.trainsPositions[indexer].position;
 				transform.rotation = FirstTrain.instance.trainsPositions[indexer].rotation;
 			}
 			else {
-				int four = (i - indexer*2);
-				if (four < 0)
-					four += path.Length;
 				transform.position = FirstTrain.instance.trainsPositions[indexer].position;
 				transform.rotation = FirstTrain.instance.trainsPositions[indexer].rotation;
 			}
@@ -160,7 +154,7 @@ public class trainCar : MonoBehaviour
 		// Bots start in the middle of the route. Range excludes the upper bound, so 100 points
 		// give an index from 10 to 89.
 		int random = UnityEngine.Random.Range((int)(path.Length*0.1f), (int)(path.Length*0.9f)); 
-		tc=this; ;
+		tc=this;
 		myTr = transform;
 		
 		transform.position = path[random].position;
