@@ -21,7 +21,7 @@ public class ChangeHindiGlyph
                 for (int j = 1; j < hindiLetters.Length; j++)
                 {
                     //found a misplaced glyph - now move it
-                    if (hindiLetters[j] == 2367)
+                    if (hindiLetters[j] == 'ि')
                     {
                         //move the letter back one space
                         hindiLetters[j] = hindiLetters[j-1];

@@ -327,8 +327,8 @@ public class Control : MonoBehaviour {
             control.scoreTextadd.text = "+" + lastScore.ToString();
         }
 
-        control.scoreTextadd.color = new Color(1,1,1,1);
-        control.scoreTextpenalty.color = new Color(1, 1, 1, 1);
+        control.scoreTextadd.color = Color.white;
+        control.scoreTextpenalty.color = Color.white;
 
 
         // The timer doubles as text alpha in Update. Alpha above 1 draws fully opaque, so the
@@ -360,7 +360,7 @@ public class Control : MonoBehaviour {
             control.CapacityChange.text = " out" + sc.ToString();
         else control.CapacityChange.text = "+" + sc.ToString();
 
-        control.CapacityChange.color = new Color(1, 1, 1, 1);
+        control.CapacityChange.color = Color.white;
 
         timerchange = 3f;
         if (Train.Instance.CurrCapacity < 0)

@@ -50,10 +50,10 @@ public class MenuManager : MonoBehaviour
 
     void SelectMenu(int i)
     {
-        // Only one panel is active at a time. The values match the selector constants 0, 1 and 2.
-        LevelMenu.gameObject.SetActive(i == 2);
-        LocationsMenu.gameObject.SetActive(i == 1);
-        MainMenu.gameObject.SetActive(i == 0);
+        // Only one panel is active at a time.
+        LevelMenu.gameObject.SetActive(i == levelsSelector);
+        LocationsMenu.gameObject.SetActive(i == locationsSelector);
+        MainMenu.gameObject.SetActive(i == mainMenuSelector);
     }
 
     void LoadPlayerData() 

@@ -13,8 +13,7 @@ public class MyButtomEvents : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// -1 is SleepTimeout.NeverSleep, so the screen stays on.
-		Screen.sleepTimeout=-1;
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		// Shows the saved "Score", or 0 if it was never saved.
 		scoreadd=PlayerPrefs.GetInt("Score",0);
 		Score.GetComponent<TextMesh>().text=scoreadd.ToString();
