@@ -126,8 +126,8 @@ public class GBNHZshow : MonoBehaviour {
 
 	public void ShowWithDelay(float delay){
 		Debug.Log(adsWithDelay);
-		GameObject tempo=Instantiate(adsWithDelay);
-		tempo.GetComponent<AdsWithDelay> ().delay=tempo.GetComponent<AdsWithDelay> ().startDelay = delay;
+		GameObject delayedAds=Instantiate(adsWithDelay);
+		delayedAds.GetComponent<AdsWithDelay> ().delay=delayedAds.GetComponent<AdsWithDelay> ().startDelay = delay;
 	}
 
 	private void Update(){

@@ -14,15 +14,15 @@ public class PassengerSpawn : MonoBehaviour
         var points = transform.Cast<Transform>().Where(tr => tr.GetComponent<botout>() != null).ToArray();
         foreach (var point in points)
         {
-            GameObject prefab;
+            GameObject passenger;
             // About one point in ten gets a special passenger.
             if (Random.Range(0f, 1f) < chanceToSpawnSpecial)
-                prefab = Instantiate(specialPrefabs[Random.Range(0, specialPrefabs.Length)], point.position, point.rotation, transform);
+                passenger = Instantiate(specialPrefabs[Random.Range(0, specialPrefabs.Length)], point.position, point.rotation, transform);
             else
-                prefab = Instantiate(prefabs[Random.Range(0, prefabs.Length)], point.position, point.rotation, transform);
+                passenger = Instantiate(prefabs[Random.Range(0, prefabs.Length)], point.position, point.rotation, transform);
             // The passenger takes the marker's scale. The marker is hidden at once because Destroy
             // only takes effect at the end of the frame.
-            prefab.transform.localScale = point.localScale;
+            passenger.transform.localScale = point.localScale;
             point.gameObject.SetActive(false);
             Destroy(point.gameObject);
 

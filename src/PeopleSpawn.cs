@@ -19,8 +19,8 @@ public class PeopleSpawn : MonoBehaviour
 	{
 		// The snapshot is taken before the loop because the new instances become children of this
 		// same transform.
-		var array= GetComponent<Transform>().Cast<Transform>().Where(tr => tr.GetComponent<AI>() != null).ToArray();
-		foreach (var point in array) {
+		var points= GetComponent<Transform>().Cast<Transform>().Where(tr => tr.GetComponent<AI>() != null).ToArray();
+		foreach (var point in points) {
 			GameObject inst;
 			if(Random.Range(0f, 1f) < chanceToSpawnSpecial)
 					inst = Instantiate(specialPrefabs[Random.Range(0, specialPrefabs.Length)], point.position, point.rotation, transform);

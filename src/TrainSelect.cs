@@ -321,10 +321,10 @@ public class TrainSelect : MonoBehaviour {
 
         // Price comes from cost[i], which is filled by mag; a stat at max keeps its old value
         // there.
-        int coss = (int)cost[i];
-        if (PlayerPrefs.GetInt("Score", 0) >= coss)
+        int price = (int)cost[i];
+        if (PlayerPrefs.GetInt("Score", 0) >= price)
         {
-            PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) - coss);
+            PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) - price);
             // The new level is the slider value plus one, saved before play reloads the slider
             // from it.
             PlayerPrefs.SetFloat("Svalue" + Global.TrainSelect + i, sliders[i].value + 1);

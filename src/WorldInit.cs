@@ -8,8 +8,8 @@ public class WorldInit : MonoBehaviour {
             if (prefabs[i] != null) {
                 // The clone keeps the prefab's name without the "(Clone)" suffix, so lookups by
                 // name still work.
-                GameObject pr = GameObject.Instantiate(prefabs[i]);
-                pr.name = prefabs[i].name;
+                GameObject inst = GameObject.Instantiate(prefabs[i]);
+                inst.name = prefabs[i].name;
             }
         }
 
